@@ -39,6 +39,16 @@ public static class Scenes {
 		b.isTrigger = trigger;
 	}
 
+	static T Runner<T>(GameObject g) where T : CharacterController, new() {
+		g.AddComponent<Rigidbody2D>();
+		Box(g, 1, 1);
+		var c = g.AddComponent<T>();
+		c.speedX = 5;
+		c.speedY = 10;
+		c.targetYs = new float[] { 0, 2 };
+		return c;
+	}
+
 	static GameObject CrossAd(Transform parent, bool open) {
 		var ad = Make("crossAd", parent);
 		Label("promo", ad.transform, "Cross-promotion ad");
@@ -88,14 +98,9 @@ public static class Scenes {
 
 		var cat = Make("cat");
 		cat.tag = "Player";
-		cat.AddComponent<Rigidbody2D>();
-		Box(cat, 1, 1);
 		cat.AddComponent<Animator>();
 		cat.AddComponent<AudioSource>();
-		var k = cat.AddComponent<KucingController>();
-		k.speedX = 5;
-		k.speedY = 10;
-		k.targetYs = new float[] { 0, 2 };
+		var k = Runner<KucingController>(cat);
 		var shot = Engine.Prefab("projectile");
 		Box(shot, 0.5f, 0.5f);
 		k.projectile = shot.AddComponent<ProjectileController>();
@@ -113,12 +118,7 @@ public static class Scenes {
 		bounds.AddComponent<DestroyByBounds>();
 
 		var rat = Engine.Prefab("rat");
-		rat.AddComponent<Rigidbody2D>();
-		Box(rat, 1, 1);
-		var t = rat.AddComponent<TikusController>();
-		t.speedX = 5;
-		t.speedY = 10;
-		t.targetYs = k.targetYs;
+		var t = Runner<TikusController>(rat);
 		t.obstacleLayer = 1 << ObstacleLayer;
 		t.badan = Make("badan", rat.transform);
 		t.explosion = Make("explosion", rat.transform);
