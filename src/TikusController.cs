@@ -45,6 +45,8 @@ public class TikusController : CharacterController {
 	}
 
 	public override void Die() {
+		if(death)
+			return;
 		base.Die();
 		GameController.instance.score += 10;
 		explosion.SetActive(true);

@@ -147,6 +147,11 @@ public class JobTests {
 		KillRat();
 		KillRat();
 		Assert.True(first.gameObject.activeSelf && !first.explosion.activeSelf);
+		first.transform.position = default;
+		for(int i = 0; i < 2; i++)
+			Object.Instantiate(Cat.projectile);
+		Do("fire");
+		Assert.Equal(50, GameController.instance.score);
 	}
 
 	[Fact]
