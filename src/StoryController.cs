@@ -10,13 +10,13 @@ public class StoryController : MonoBehaviour {
 	public string nextScene;
 
 	private int index = 0;
-	private Image spriteRenderer;
+	private Image image;
 	private Vector2 startPos;
 
 	private void Start() {
-		spriteRenderer = GetComponent<Image>();
+		image = GetComponent<Image>();
 		startPos = transform.position;
-		spriteRenderer.sprite = sprites[index];
+		image.sprite = sprites[index];
 		StartCoroutine(Splash());
 	}
 
@@ -38,12 +38,12 @@ public class StoryController : MonoBehaviour {
 		float dur = 10f;
 
 		// Each slide starts black, fades in, holds for showDelay seconds, then fades out.
-		spriteRenderer.color = Color.black;
+		image.color = Color.black;
 		float startTime = Time.time;
-		while(spriteRenderer.color != Color.white) {
+		while(image.color != Color.white) {
 			// The fraction grows from 0 to 1 over dur seconds and is applied to the current
 			// colour. The fade is front-loaded and reaches white within 10 s.
-			spriteRenderer.color = Color.Lerp(spriteRenderer.color, Color.white, (Time.time - startTime) / dur);
+			image.color = Color.Lerp(image.color, Color.white, (Time.time - startTime) / dur);
 			yield return null;
 		}
 
@@ -51,15 +51,15 @@ public class StoryController : MonoBehaviour {
 		yield return new WaitForSeconds(showDelay);
 
 		startTime = Time.time;
-		while(spriteRenderer.color != Color.black) {
-			spriteRenderer.color = Color.Lerp(spriteRenderer.color, Color.black, (Time.time - startTime) / dur);
+		while(image.color != Color.black) {
+			image.color = Color.Lerp(image.color, Color.black, (Time.time - startTime) / dur);
 			yield return null;
 		}
 
 		// Each slide restarts this coroutine. After the last sprite, nextScene loads.
 		if(index < sprites.Count - 1) {
 			index++;
-			spriteRenderer.sprite = sprites[index];
+			image.sprite = sprites[index];
 			StartCoroutine(Splash());
 		}
 		else {
