@@ -10,7 +10,7 @@ public class PoolSystem : MonoBehaviour {
 		list = new List<GameObject>();
 		this.prefab = prefab;
 		for(int i = 0; i < size; i++) {
-			GameObject obj = Instantiate(prefab) as GameObject;
+			GameObject obj = Instantiate(prefab);
 			obj.SetActive(false);
 			list.Add(obj);
 			print(list);
@@ -27,7 +27,7 @@ public class PoolSystem : MonoBehaviour {
 			obj.SetActive(true);
 			return obj;
 		}
-		return Instantiate(prefab) as GameObject;
+		return Instantiate(prefab);
 	}
 
 	public void DestroyObjectPool(GameObject obj) {
